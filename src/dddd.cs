@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class dddd : MonoBehaviour
+{
+    public GameObject loseAdsPanel;
+    
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public static dddd instance;
+
+   
+
+    public static dddd GetInstance()
+    {
+        if (instance == null)
+        {
+            instance = new dddd();
+        }
+        return instance;
+    }
+
+    /// <summary>
+    /// Hides the lose panel, stops this component's coroutines and puts the cat back at its start
+    /// point with two jumps restored.
+    /// </summary>
+    public void SecChance()
+    {
+        Debug.Log("9999999999999999999999");
+        if(loseAdsPanel==null)
+        {
+            Debug.Log("1111111111111111111");
+        }
+        else
+        {
+            Debug.Log("2222222222222222222");
+
+        }
+        loseAdsPanel.SetActive(false);
+        Debug.Log("88888888888888888");
+        StopAllCoroutines();
+        Debug.Log("77777777777777777777777");
+        FindObjectOfType<Cat>().Respawn();
+        Debug.Log("0000000000000000000000");
+
+    }
+
+    
+}
