@@ -310,7 +310,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
-        private static readonly List<(GameObject, GameObject)> contacts = new List<(GameObject, GameObject)>();
+        private static readonly HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)>();
         private static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>();
         private static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
