@@ -36,6 +36,7 @@ public class GameManager : MonoBehaviour
     private TDGAAccount account;
     private void Awake()
     {
+        instance = this;
         gameData = GetComponent<GameData>();
         level = FindObjectsOfType<Figure>();
         figures = level.Length;

@@ -25,6 +25,7 @@ public class SDKManager : MonoBehaviour
     //开始执行
     void Awake()
     {
+        instance = this;
         gameObject.name = "SDKManager";
         DontDestroyOnLoad(gameObject);
     }

@@ -23,14 +23,14 @@ public class SoundPlayer : MonoBehaviour
         }
     }
     /// <summary>
-    /// Stops Back from firing again while held. C re-arms it 0.5 s later; Invoke finds C by name,
-    /// so renaming C breaks this.
+    /// Stops Back from firing again within 0.5 s. C re-arms it; Invoke finds C by name, so
+    /// renaming C breaks this.
     /// </summary>
     bool zai = true;
     private void Update()
     {
         // Back key
-        if (UnityEngine.Input.GetKey(KeyCode.Escape) && zai)
+        if (UnityEngine.Input.GetKeyDown(KeyCode.Escape) && zai)
         {
             zai = false;
             SDKManager.GetInstance().Quit_Unity();

@@ -304,7 +304,9 @@ public class JobTests
         Assert.Equal(-1f, GameObject.Find("Cat").transform.position.y, 0.1f);
         Play("send Cat JumpLeft", "send Cat JumpLeft", "send Cat JumpLeft");
         Assert.Equal(2, Count("sound: jump"));
-        Play("touch Cat \"Death Zone\"", "wait 0.5", "send \"Second Chance\" SecChance");
+        Assert.Same(UnityEngine.Object.FindObjectOfType<GameManager>(), GameManager.GetInstance());
+        Play("touch Cat \"Death Zone\"", "wait 0.5");
+        dddd.GetInstance().SecChance();
         Assert.False(Shown("Lose Ads Panel"));
         Assert.Equal(-1f, GameObject.Find("Cat").transform.position.y, 0.1f);
     }
@@ -393,8 +395,8 @@ public class JobTests
         Assert.Equal(1, Count("Activity.UShowInterstitialAd(7)"));
         Assert.Equal(0, Count("UShowInterstitialAd2") + Count("UShowReward"));
         sdk.channel = "OPPO";
-        sdk.AdShowRequest_Unity(4, 7);
-        sdk.AdShowRequest_Unity(5, 7);
+        SDKManager.GetInstance().AdShowRequest_Unity(4, 7);
+        SDKManager.GetInstance().AdShowRequest_Unity(5, 7);
         sdk.channel = "VIVO";
         Assert.Equal(1, Count("Activity.UShowInterstitialAd2(7)"));
         Assert.Equal(1, Count("Activity.UShowReward(7)"));
