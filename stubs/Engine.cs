@@ -256,7 +256,6 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => touch;
         public static bool GetMouseButtonDown(int button) => touch;
-        public static bool GetKey(KeyCode code) => key == code;
         public static bool GetKeyDown(KeyCode code) => key == code;
     }
 
