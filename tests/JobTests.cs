@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_MainMenuSetsUpAdsMusicAndSavedProgress()
+    public void MainMenuSetsUpAdsMusicAndSavedProgress()
     {
         PlayerPrefs.SetInt("totalScore", 120);
         PlayerPrefs.SetString("last", "lv7");
@@ -85,7 +85,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_LevelListShowsLocksAndStarsAndScrolls()
+    public void LevelListShowsLocksAndStarsAndScrolls()
     {
         PlayerPrefs.SetInt("lv1", 4);
         PlayerPrefs.SetInt("lv2", 1);
@@ -106,7 +106,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_LevelLoaderResolvesNamesRequestsAdsAndRefusesUnknownScenes()
+    public void LevelLoaderResolvesNamesRequestsAdsAndRefusesUnknownScenes()
     {
         PlayerPrefs.SetString("last", "lv3");
         Load("MainMenu");
@@ -126,7 +126,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_LevelStartsAnalyticsAndWaitsForTheFirstTap()
+    public void LevelStartsAnalyticsAndWaitsForTheFirstTap()
     {
         Load("lv1");
         GameManager game = UnityEngine.Object.FindObjectOfType<GameManager>();
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_TwoJumpsEachWayThenWhite()
+    public void TwoJumpsEachWayThenWhite()
     {
         Load("lv1");
         Play("tap", "touch Cat \"Figure 1\"", "key LeftArrow", "wait 0.02");
@@ -169,7 +169,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_LandingTakesColourNormalAndCountsTheFigure()
+    public void LandingTakesColourNormalAndCountsTheFigure()
     {
         Load("lv1");
         Play("tap", "move Cat -5 -1", "touch Cat \"Figure 1\"");
@@ -217,7 +217,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_ProgressBarShowsScoreOverMaxScore()
+    public void ProgressBarShowsScoreOverMaxScore()
     {
         Load("lv1");
         Play("touch Cat \"Figure 1\"");
@@ -225,7 +225,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_StarHomesInAndCounts()
+    public void StarHomesInAndCounts()
     {
         Load("lv1");
         Play("touch Cat \"Star 1\"");
@@ -240,7 +240,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_WinSavesProgressAndShowsTheWonPanel()
+    public void WinSavesProgressAndShowsTheWonPanel()
     {
         PlayerPrefs.SetInt("totalScore", 100);
         Load("lv1");
@@ -284,7 +284,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_DeathZoneOpensTheAdPanel()
+    public void DeathZoneOpensTheAdPanel()
     {
         Load("lv1");
         Play("tap", "touch Cat \"Death Zone\"");
@@ -294,7 +294,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_SecondChanceRespawnsTheCat()
+    public void SecondChanceRespawnsTheCat()
     {
         Load("MainMenu");
         Play("send LevelLoader LoadLevel lv1", "tap", "wait 0.5", "touch Cat \"Death Zone\"");
@@ -323,7 +323,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_GiveUpShowsTheLosePanel()
+    public void GiveUpShowsTheLosePanel()
     {
         PlayerPrefs.SetInt("lv1Score", 80);
         Load("lv1");
@@ -335,7 +335,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_SoundSettingsAndBack()
+    public void SoundSettingsAndBack()
     {
         Load("Settings");
         Play("send SoundPlayer PlaySound figure");
@@ -364,7 +364,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_CameraFollowsTheCatAndWidensWhenIdle()
+    public void CameraFollowsTheCatAndWidensWhenIdle()
     {
         Load("lv1");
         Assert.False(Get<CameraFollow>("Main Camera").enabled);
@@ -382,7 +382,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_AdBridgeReachesTheActivity()
+    public void AdBridgeReachesTheActivity()
     {
         Load("MainMenu");
         SDKManager sdk = UnityEngine.Object.FindObjectsOfType<SDKManager>().Last();
