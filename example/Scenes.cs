@@ -123,7 +123,7 @@ public static class Scenes
         game.bestScoreText2 = Label("Lose Best Score", game.losePanel);
         game.starBar = Make("Star Bar", game.wonPanel).AddComponent<StarDisplay>();
         Stars(game.starBar, game.starBar.gameObject);
-        Make("Second Chance").AddComponent<dddd>().loseAdsPanel = game.loseAdsPanel;
+        Make("Second Chance").AddComponent<SecondChance>().loseAdsPanel = game.loseAdsPanel;
     }
 
     private static GameObject Make(string name, GameObject parent = null, bool active = true, Vector3 position = default)

@@ -306,7 +306,7 @@ public class JobTests
         Assert.Equal(2, Count("sound: jump"));
         Assert.Same(UnityEngine.Object.FindObjectOfType<GameManager>(), GameManager.GetInstance());
         Play("touch Cat \"Death Zone\"", "wait 0.5");
-        dddd.GetInstance().SecChance();
+        SecondChance.GetInstance().SecChance();
         Assert.False(Shown("Lose Ads Panel"));
         Assert.Equal(-1f, GameObject.Find("Cat").transform.position.y, 0.1f);
     }

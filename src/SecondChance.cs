@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class dddd : MonoBehaviour
+public class SecondChance : MonoBehaviour
 {
     public GameObject loseAdsPanel;
     
@@ -16,15 +16,15 @@ public class dddd : MonoBehaviour
         
     }
 
-    public static dddd instance;
+    public static SecondChance instance;
 
    
 
-    public static dddd GetInstance()
+    public static SecondChance GetInstance()
     {
         if (instance == null)
         {
-            instance = new dddd();
+            instance = new SecondChance();
         }
         return instance;
     }
