@@ -11,8 +11,8 @@ public class CameraResize : MonoBehaviour
     private void Awake()
     {
         // Background scale follows camera size: size 16 gives scale 2, and size 25 gives 3.125.
-        float efficient = (Camera.main.orthographicSize / 16f) * 2f;
-        bg.localScale = new Vector3(efficient, efficient, efficient);
+        float scale = (Camera.main.orthographicSize / 16f) * 2f;
+        bg.localScale = new Vector3(scale, scale, scale);
     }
 
     void Update()
@@ -37,8 +37,8 @@ public class CameraResize : MonoBehaviour
         {
             // resizetime is 2 and Lerp clamps t to 1, so the size jumps straight to its target.
             Camera.main.orthographicSize = Mathf.Lerp(Camera.main.orthographicSize, originalSize, resizetime);
-            float efficient = (Camera.main.orthographicSize / 16f) * 2f;
-            bg.localScale = new Vector3(efficient, efficient, efficient);
+            float scale = (Camera.main.orthographicSize / 16f) * 2f;
+            bg.localScale = new Vector3(scale, scale, scale);
         }
         timer -= Time.deltaTime;
     }
