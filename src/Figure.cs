@@ -9,7 +9,7 @@ public class Figure : MonoBehaviour
     [SerializeField]
     private Color figureColor;
 
-    private bool isActiveted;
+    private bool isActivated;
     private SoundPlayer soundPlayer;
 
     private void Start()
@@ -40,10 +40,10 @@ public class Figure : MonoBehaviour
     {
         // Each figure counts once. The first contact lights it and lowers the count that ends the
         // level at zero.
-        if(!isActiveted)
+        if(!isActivated)
         {
             soundPlayer.PlaySound("figure");
-            isActiveted = true;
+            isActivated = true;
             GetComponent<SpriteRenderer>().sprite = activeSprite;
             if(particles != null)
             {
