@@ -77,7 +77,6 @@ public class Cat : MonoBehaviour
         if(jumpCount == 0)
         {
             tail.material.color = Color.white;
-            tail.material.color = Color.white;
             mySprite.color = Color.white;
         }
 
@@ -129,7 +128,6 @@ public class Cat : MonoBehaviour
         if (collision.gameObject.tag == "Figure")
         {
             mySprite.color = collision.gameObject.GetComponent<Figure>().FigureColor;
-            tail.material.color = collision.gameObject.GetComponent<Figure>().FigureColor;
             tail.material.color = collision.gameObject.GetComponent<Figure>().FigureColor;
 
             grounded = true;
